@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class CharecterDetect : MonoBehaviour {
+    public AudioClip[] ac;
+    void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+    void OnMouseDown()
+    {
+        // The int overload excludes the max, so any clip can play; ac must be non-empty.
+        int a = Random.Range(0, ac.Length);
+      
+        SoundMAnagement.instance.OtherClipPlay(ac[a]);
+    }
+}

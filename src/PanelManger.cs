@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Keeps exactly one child panel visible and switches between them by child index.
+/// </summary>
+public class PanelManger : MonoBehaviour
+{
+
+
+    public static PanelManger instance;
+    private int CurrentActiveScreen;
+    private int PrevActiveScreeen;
+
+    // Use this for initialization
+    void Start()
+    {
+        instance = this;
+
+        // Stops one short of the last child, so the last child keeps whatever active state it had
+        // in the scene.
+        for (int i = 0; i < transform.GetChildCount() - 1; i++)
+        {
+            transform.GetChild(i).gameObject.SetActive(false);
+        }
+        transform.GetChild(0).gameObject.SetActive(true);
+        CurrentActiveScreen = 0;
+    }
+    /// <summary>
+    /// Activating the new panel before hiding the old one means passing the current index leaves it
+    /// hidden.
+    /// </summary>
+    public void brigin(int ScreenNo)
+    {
+        transform.GetChild(ScreenNo).gameObject.SetActive(true);
+        transform.GetChild(CurrentActiveScreen).gameObject.SetActive(false);
+        CurrentActiveScreen = ScreenNo;
+    }
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
