@@ -28,13 +28,13 @@ public class PanelManger : MonoBehaviour
         CurrentActiveScreen = 0;
     }
     /// <summary>
-    /// Activating the new panel before hiding the old one means passing the current index leaves it
-    /// hidden.
+    /// Hides the shown panel before showing the new one, so passing the current index shows it
+    /// again and what the new panel shows on enable outlives the old one's disable.
     /// </summary>
     public void brigin(int ScreenNo)
     {
-        transform.GetChild(ScreenNo).gameObject.SetActive(true);
         transform.GetChild(CurrentActiveScreen).gameObject.SetActive(false);
+        transform.GetChild(ScreenNo).gameObject.SetActive(true);
         CurrentActiveScreen = ScreenNo;
     }
     // Update is called once per frame

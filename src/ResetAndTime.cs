@@ -70,13 +70,13 @@ public class ResetAndTime : MonoBehaviour
         StartCoroutine(TimeProcess_Coroutine());
     }
 	/// <summary>
-	/// Each step waits 0.05 s but subtracts only one frame's deltaTime, so the shown count falls
-	/// slower than real time.
+	/// Each step waits 0.05 s and subtracts the time it waited, so the count follows real time.
 	/// </summary>
 	private IEnumerator TimeProcess_Coroutine()
 	{
+		float waitStart = Time.time;
 		yield return new WaitForSeconds (0.05f);
-		time -= Time.deltaTime;
+		time -= Time.time - waitStart;
 	
         // Truncation shows 29 right after starting from 30, and timeout triggers once the value
         // drops below 1.

@@ -91,14 +91,18 @@ public class UIHandler : MonoBehaviour
     {
         if (e.Message.Notification != null)
         {
+            DebugLog("title: " + e.Message.Notification.Title);
+            DebugLog("body: " + e.Message.Notification.Body);
         }
         if (e.Message.From.Length > 0)
         {
+            DebugLog("from: " + e.Message.From);
             if (e.Message.Data.Count > 0)
             {
                 foreach (System.Collections.Generic.KeyValuePair<string, string> iter in
                          e.Message.Data)
                 {
+                    DebugLog(iter.Key + ": " + iter.Value);
                 }
             }
         }
@@ -117,6 +121,7 @@ public class UIHandler : MonoBehaviour
 
     public void OnTokenReceived(object sender, TokenReceivedEventArgs token)
     {
+        DebugLog("Received Registration Token: " + token.Token);
     }
 
     public void AnalyticsLogin()
@@ -155,8 +160,17 @@ public class UIHandler : MonoBehaviour
 
 #region UI
 
+    /// <summary>
+    /// Logs the line and keeps it in logText, dropping the oldest lines past kMaxLogSize.
+    /// </summary>
     public void DebugLog(string s)
     {
+        Debug.Log(s);
+        logText += s + "\n";
+        while (logText.Length > kMaxLogSize)
+        {
+            logText = logText.Substring(logText.IndexOf("\n") + 1);
+        }
     }
 
     private void DisableUI()
