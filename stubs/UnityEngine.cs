@@ -204,7 +204,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.Start(this, routine, null, false);
         public void StartCoroutine(string methodName) => Engine.Start(this, (IEnumerator)Engine.Call(this, methodName), methodName, false);
-        public void StopCoroutine(string methodName) => Engine.Stop(r => r.owner == this && r.name == methodName);
+        public void StopCoroutine(string methodName) => Engine.Stop(r => r.owner == this && r.name == methodName && !r.invoke);
 
         /// <summary>Calls the named method after that many seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.Start(this, Delay(methodName, time), methodName, true);
