@@ -102,9 +102,13 @@ public class LevelTransaction : MonoBehaviour
             }
             else
             {
-                fadeObject.gameObject.SetActive(true);
-               // With no network the fade goes to panel 21 instead of the requested level.
-               StartCoroutine(fadein(21));
+                if (!inProcess)
+                {
+                    inProcess = true;
+                    fadeObject.gameObject.SetActive(true);
+                   // With no network the fade goes to panel 21 instead of the requested level.
+                   StartCoroutine(fadein(21));
+                }
             }
 
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Jitters the object around the pose it had when enabled, with the jitter shrinking to nothing.
+/// Jitters the object around the pose it had when enabled, with the jitter shrinking to nothing,
+/// then puts it back in that pose.
 /// </summary>
 public class ObjectShake : MonoBehaviour
 {
@@ -29,6 +30,11 @@ public class ObjectShake : MonoBehaviour
                 originRotation.w + Random.Range(-temp_shake_intensity, temp_shake_intensity) * .2f);
             // At the defaults, 0.3 falls by 0.002 per frame, so the shake lasts about 150 frames.
             temp_shake_intensity -= shake_decay;
+            if (temp_shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
         }
     }
 

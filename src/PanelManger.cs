@@ -18,9 +18,7 @@ public class PanelManger : MonoBehaviour
     {
         instance = this;
 
-        // Stops one short of the last child, so the last child keeps whatever active state it had
-        // in the scene.
-        for (int i = 0; i < transform.GetChildCount() - 1; i++)
+        for (int i = 0; i < transform.GetChildCount(); i++)
         {
             transform.GetChild(i).gameObject.SetActive(false);
         }

@@ -50,8 +50,10 @@ public class ResetAndTime : MonoBehaviour
 	}
     public void OnDisable()
     {
-        // Stopping by name does not stop a coroutine started from the IEnumerator itself, so the
-        // running chain is not stopped here.
+        // The countdown's steps are started by name, so stopping by name ends the running chain, and
+        // the pending starts are cancelled so a quick re-enable runs only one.
+        CancelInvoke("TimeProcessM");
+        CancelInvoke("Active");
         time = 30;
         timetxt.text = time.ToString();
         StopCoroutine("TimeProcess_Coroutine");
@@ -67,7 +69,7 @@ public class ResetAndTime : MonoBehaviour
         time = 30;
 		SoundMAnagement.instance.OtherClipPlay (Doit);
 		CheckWinPosition.instance.isFirstTimeCollide = false;
-        StartCoroutine(TimeProcess_Coroutine());
+        StartCoroutine("TimeProcess_Coroutine");
     }
 	/// <summary>
 	/// Each step waits 0.05 s and subtracts the time it waited, so the count follows real time.
@@ -88,7 +90,7 @@ public class ResetAndTime : MonoBehaviour
 			if (temptime > 0) {
 				// The countdown continues by starting a new coroutine per step rather than
 				// looping.
-				StartCoroutine (TimeProcess_Coroutine());
+				StartCoroutine ("TimeProcess_Coroutine");
 			} else {
 				isGameOver = true;
                 SoundMAnagement.instance.OtherClipPlay(HelpMe);

@@ -72,6 +72,7 @@ public class TutorialScreen1 : MonoBehaviour
 
     public void Reset()
     {
+        CancelInvoke("StartWrite");
         isWrite = false;
         Arrow_Scene2.transform.localScale = new Vector3(0, 0, 0);
         Text_scene2.text = " ";
@@ -79,6 +80,7 @@ public class TutorialScreen1 : MonoBehaviour
     }
     public void Reset1()
     {
+        CancelInvoke("StartWrite");
         isWrite = false;
         Arrow_Scene2.transform.localScale = new Vector3(0, 0, 0);
         Text_scene2.text = " ";

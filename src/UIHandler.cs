@@ -31,8 +31,6 @@ public class UIHandler : MonoBehaviour
     void Start()
     {
         // When the check fails, the fix runs asynchronously and setup happens in its continuation.
-        // Only the already-available branch registers the messaging handlers and subscribes to the
-        // topic.
         dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
         if (dependencyStatus != Firebase.DependencyStatus.Available)
         {
@@ -44,6 +42,9 @@ public class UIHandler : MonoBehaviour
                 if (dependencyStatus == Firebase.DependencyStatus.Available)
                 {
                     InitializeFirebase();
+                    Firebase.Messaging.FirebaseMessaging.MessageReceived += OnMessageReceived;
+                    Firebase.Messaging.FirebaseMessaging.TokenReceived += OnTokenReceived;
+                    Firebase.Messaging.FirebaseMessaging.Subscribe(topic);
                     AnalyticsLogin();
                     AnalyticsProgress();
                     AnalyticsScore();

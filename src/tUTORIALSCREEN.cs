@@ -97,8 +97,9 @@ public class tUTORIALSCREEN : MonoBehaviour {
     {
         if (!isWrite)
         {
-            // This is set before the delayed StartWrite so taps are ignored during the 1.5 s wait.
-            isWrite = true;
+            // This is set before the delayed StartWrite so taps are ignored during the 1.5 s wait; with
+            // no hint to replay nothing would clear it.
+            isWrite = PlayerPrefs.GetInt("cLevel") == 0;
             Skull_Arrow.transform.localScale = new Vector3(0, 0, 0);
             Arrow1.transform.localScale = new Vector3(0, 0, 0);
             Arrow2.transform.localScale = new Vector3(0, 0, 0);
@@ -121,6 +122,7 @@ public class tUTORIALSCREEN : MonoBehaviour {
         if (!isWrite)
         {
             isWrite1 = true;
+            CancelInvoke("StartWrite");
 
             Skull_Arrow.transform.localScale = new Vector3(0, 0, 0);
             Arrow1.transform.localScale = new Vector3(0, 0, 0);

@@ -208,6 +208,7 @@ namespace UnityEngine
 
         /// <summary>Calls the named method after that many seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.Start(this, Delay(methodName, time), methodName, true);
+        public void CancelInvoke(string methodName) => Engine.Stop(r => r.owner == this && r.name == methodName && r.invoke);
 
         IEnumerator Delay(string methodName, float time)
         {
