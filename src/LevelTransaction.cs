@@ -214,7 +214,7 @@ public class LevelTransaction : MonoBehaviour
             // Objects are frozen before the fade so nothing moves while the level is reset.
             for (int a = 0; a < FrezzObject.Length; a++)
             {
-                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
             }
             StartCoroutine(fadein());
         }
@@ -232,7 +232,7 @@ public class LevelTransaction : MonoBehaviour
             StartCoroutine(fadein_OnLevel());
             for (int a = 0; a < FrezzObject.Length; a++)
             {
-                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
             }
         }
     }
@@ -247,7 +247,7 @@ public class LevelTransaction : MonoBehaviour
             StartCoroutine(fadein_OnLevel());
             for (int a = 0; a < FrezzObject.Length; a++)
             {
-                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
             }
         }
     }
@@ -323,7 +323,7 @@ public class LevelTransaction : MonoBehaviour
                         StartCoroutine(fadein_OnNextLevel());
                         for (int a = 0; a < FrezzObject.Length; a++)
                         {
-                            FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                            FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
                         }
                     }
                 }
@@ -335,7 +335,7 @@ public class LevelTransaction : MonoBehaviour
                         StartCoroutine(fadein(21));
                         for (int a = 0; a < FrezzObject.Length; a++)
                         {
-                            FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                            FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
                         }
                         // Runs alongside the fade, so the current level is reset and its objects
                         // released while the offline panel is shown.
@@ -353,7 +353,7 @@ public class LevelTransaction : MonoBehaviour
                 StartCoroutine(fadein_OnNextLevel());
                 for (int a = 0; a < FrezzObject.Length; a++)
                 {
-                    FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation; ;
+                    FrezzObject[a].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
                 }
             }
         }
