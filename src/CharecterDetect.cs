@@ -13,8 +13,6 @@ public class CharecterDetect : MonoBehaviour {
     void OnMouseDown()
     {
         // The int overload excludes the max, so any clip can play; ac must be non-empty.
-        int a = Random.Range(0, ac.Length);
-      
-        SoundMAnagement.instance.OtherClipPlay(ac[a]);
+        SoundMAnagement.instance.OtherClipPlay(ac[Random.Range(0, ac.Length)]);
     }
 }

@@ -395,8 +395,7 @@ public class LevelTransaction : MonoBehaviour
         {
             // The int overload excludes the upper bound, giving 10 to 19, five even and five odd,
             // so each panel has equal odds.
-            int temp = UnityEngine.Random.Range(10, 20);
-            if (temp % 2 == 0)
+            if (UnityEngine.Random.Range(10, 20) % 2 == 0)
             {
                 PanelManger.instance.brigin(20);
             }
@@ -409,8 +408,7 @@ public class LevelTransaction : MonoBehaviour
         {
             // Otherwise opens the stored level plus one and saves that as the new current level.
             PanelManger.instance.brigin(PlayerPrefs.GetInt("CurrentLevel") + 1);
-            int cur = PlayerPrefs.GetInt("CurrentLevel") + 1;
-            PlayerPrefs.SetInt("CurrentLevel", cur);
+            PlayerPrefs.SetInt("CurrentLevel", PlayerPrefs.GetInt("CurrentLevel") + 1);
         }
     }
     public void Redirect_onReviewPage_after15Level()
@@ -433,8 +431,7 @@ public class LevelTransaction : MonoBehaviour
                 yield return new WaitForEndOfFrame();
 
             }
-			int temp1 = UnityEngine.Random.Range(10,20);
-			if (temp1 % 2 == 0) {
+			if (UnityEngine.Random.Range(10,20) % 2 == 0) {
 				PanelManger.instance.brigin(20);
 			} else {
 				PanelManger.instance.brigin(22);
