@@ -20,7 +20,7 @@ public class EventScript : MonoBehaviour
         // AudioStatus 1 means muted; an unset key reads as 0, so sound stays on by default.
         if (PlayerPrefs.GetInt("AudioStatus") == 1)
         {
-            SoundOnParrent.gameObject.SetActive(false);
+            SoundOnParrent.SetActive(false);
             SoundOff.gameObject.SetActive(true);
             isSound = false;
             SoundMAnagement.instance.SoundOff();
@@ -51,7 +51,7 @@ public class EventScript : MonoBehaviour
         if (isSound)
         {
             PlayerPrefs.SetInt("AudioStatus", 1);
-            SoundOnParrent.gameObject.SetActive(false);
+            SoundOnParrent.SetActive(false);
             SoundOff.gameObject.SetActive(true);
             isSound = false;
             SoundMAnagement.instance.SoundOff();
@@ -59,7 +59,7 @@ public class EventScript : MonoBehaviour
         else
         {
             PlayerPrefs.SetInt("AudioStatus", 0);
-            SoundOnParrent.gameObject.SetActive(true);
+            SoundOnParrent.SetActive(true);
             SoundOff.gameObject.SetActive(false);
             isSound = true;
             // The icon turns transparent at the end of this frame, then fades back in after one

@@ -31,15 +31,15 @@ public class LevelScreenManaged : MonoBehaviour
         // the key is unset, shows sound as on.
         if (PlayerPrefs.GetInt("AudioStatus") == 1)
         {
-            SoundOnParrent.gameObject.SetActive(false);
-            SoundOff.gameObject.SetActive(true);
+            SoundOnParrent.SetActive(false);
+            SoundOff.SetActive(true);
 
             EventScript.isSound = false;
         }
         else
         {
-            SoundOnParrent.gameObject.SetActive(true);
-            SoundOff.gameObject.SetActive(false);
+            SoundOnParrent.SetActive(true);
+            SoundOff.SetActive(false);
             EventScript.isSound = true;
         }
 

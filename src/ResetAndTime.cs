@@ -129,7 +129,7 @@ public class ResetAndTime : MonoBehaviour
 
             if (LevelObject[i].transform.name == "Supportplayerscene10")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "Supportplayerscene10")
             {
@@ -141,11 +141,11 @@ public class ResetAndTime : MonoBehaviour
       
             if (LevelObject[i].name == "skull" || LevelObject[i].name == "ball")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].name == "SpringBar")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, -83), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, -83), 0f);
             }
             if (LevelObject[i].name == "Dummy")
             {
@@ -153,7 +153,7 @@ public class ResetAndTime : MonoBehaviour
             }
             if (LevelObject[i].name == "SpringBar_scene4")//scene4
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             // Set on every pass, so the collider is reset once per entry rather than once per
             // reset.
@@ -169,34 +169,34 @@ public class ResetAndTime : MonoBehaviour
             if (LevelObject[i].transform.name == "dummy1Scene11" || LevelObject[i].transform.name == "dummy2Scene11" || LevelObject[i].transform.name == "dummy3Scene11")
             {
                 LevelObject[i].transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "stickscene11")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "stickRotatescene11")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, -141), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, -141), 0f);
 
             }
             /////////LEVEL 13
             if (LevelObject[i].transform.name == "sticbarscene13")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 98), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 98), 0f);
             }
             if (LevelObject[i].transform.name == "stickbar2Scene13")
             {
                 // Rotation is frozen while the bar is turned to 90 degrees, and FreezNone releases
                 // it a second later.
                 LevelObject[i].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 90), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 90), 0f);
                 StartCoroutine(FreezNone(LevelObject[i]));
             }
             //////////level14
             if (LevelObject[i].transform.name == "springbar14")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, -153), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, -153), 0f);
             }
             if (LevelObject[i].transform.name == "forcebarscene13")
             {
@@ -205,11 +205,11 @@ public class ResetAndTime : MonoBehaviour
 
             if (LevelObject[i].transform.name == "WoodPlateform1scene9")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "Stone2")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "WoodSupport3scene9")
             {
@@ -221,21 +221,21 @@ public class ResetAndTime : MonoBehaviour
             }
             if (LevelObject[i].transform.name == "skullscene9")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
                 LevelObject[i].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             }
             if (LevelObject[i].transform.name == "skullScene10")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
                 LevelObject[i].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             }
             if (LevelObject[i].transform.name == "Boom")
             {
-                iTween.RotateTo(LevelObject[i].gameObject, new Vector3(0.0f, 0.0f, 0.0f), 0f);
+                iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
             }
             if (LevelObject[i].transform.name == "Hand")
             {
-                LevelObject[i].gameObject.GetComponent<Animator>().SetTrigger("isReturn");
+                LevelObject[i].GetComponent<Animator>().SetTrigger("isReturn");
             }
             if (LevelObject[i].transform.name == "PlayerSupportScene15")
             {
