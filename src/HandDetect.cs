@@ -7,11 +7,11 @@ public class HandDetect : MonoBehaviour
     /// <summary>
     /// Static flags make each reaction fire only once; Start clears them.
     /// </summary>
-    public static bool isCall1, isCall2;
+    public static bool isDummyCalled, isSkullCalled;
     // Use this for initialization
     void Start()
     {
-        isCall1 = isCall2 = false;
+        isDummyCalled = isSkullCalled = false;
     }
 
     // Update is called once per frame
@@ -22,15 +22,15 @@ public class HandDetect : MonoBehaviour
     void OnCollisionEnter2D(Collision2D coll)
     {
         // Props are matched by exact object name, so renaming one stops its reaction.
-        if (coll.collider.gameObject.name == "Dummyscene5" && !isCall1)
+        if (coll.collider.gameObject.name == "Dummyscene5" && !isDummyCalled)
         {
-            isCall1 = true;
+            isDummyCalled = true;
             transform.GetComponent<Animator>().SetTrigger("isDummy");
             SoundMAnagement.instance.OtherClipPlay(EvilLaugh);
         }
-        if (coll.collider.gameObject.name == "skull" && !isCall2)
+        if (coll.collider.gameObject.name == "skull" && !isSkullCalled)
         {
-            isCall2 = true;
+            isSkullCalled = true;
             transform.GetComponent<Animator>().SetTrigger("isSkull");
             SoundMAnagement.instance.OtherClipPlay(Scream);
         }

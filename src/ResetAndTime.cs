@@ -119,8 +119,8 @@ public class ResetAndTime : MonoBehaviour
         // Starting at 31 lets the display stay at 31 until the timer restarts at 30.
         time = 31;
         timetxt.text = time.ToString();
-        HandDetect.isCall1 = false;
-        HandDetect.isCall2 = false;
+        HandDetect.isDummyCalled = false;
+        HandDetect.isSkullCalled = false;
         // LevelObject and LevelObjectRef are paired by index, so LevelObject must be at least as
         // long as LevelObjectRef.
         for (int i = 0; i < LevelObjectRef.Length; i++)

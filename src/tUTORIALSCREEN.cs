@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 
 public class tUTORIALSCREEN : MonoBehaviour {
-    bool isWrite1;
+    bool isSuggestReady;
     /// <summary>
     /// Static, so it is shared by every instance. It stays true while any typing runs, and taps and
     /// resets are ignored while it is set.
@@ -12,10 +12,10 @@ public class tUTORIALSCREEN : MonoBehaviour {
     public GameObject Skull_Arrow,Arrow1,Arrow2;
     public Text SkullText,Text1,Text2;
     private string SkullString= "Please help me to \nfix my skull!";
-    private string String1 = "Tap On It!";
+    private string TapString = "Tap On It!";
 	void Start () {
         
-        isWrite1 = true;
+        isSuggestReady = true;
 	}
 	void Update () {
 	}
@@ -57,10 +57,10 @@ public class tUTORIALSCREEN : MonoBehaviour {
         // The negative x scale mirrors Arrow1 horizontally.
         iTween.ScaleTo(Arrow1, new Vector3(-0.57f, 0.57f, 0.57f), 0.5f);
         yield return new WaitForSeconds(0.5f);
-        for (int i = 0; i < String1.Length; i++)
+        for (int i = 0; i < TapString.Length; i++)
         {
             yield return new WaitForSeconds(0.05f);
-            Text1.text += String1[i];
+            Text1.text += TapString[i];
         }
         SkullText.text = " ";
         Skull_Arrow.transform.localScale = new Vector3(0, 0, 0);
@@ -68,10 +68,10 @@ public class tUTORIALSCREEN : MonoBehaviour {
     }
     public void PlayerSuggest()
     {
-        // isWrite1 lets the second prompt show only once until reset or reset1 sets it again.
-        if (!isWrite&&isWrite1&& PlayerPrefs.GetInt("cLevel") == 0)
+        // isSuggestReady lets the second prompt show only once until reset or reset1 sets it again.
+        if (!isWrite&&isSuggestReady&& PlayerPrefs.GetInt("cLevel") == 0)
         {
-            isWrite1 = false;
+            isSuggestReady = false;
             StartCoroutine(StartSuggest2());
             Text1.text = " ";
             Arrow1.transform.localScale = new Vector3(0, 0, 0);
@@ -85,10 +85,10 @@ public class tUTORIALSCREEN : MonoBehaviour {
         // The negative y scale flips Arrow2 vertically.
         iTween.ScaleTo(Arrow2, new Vector3(0.57f, -0.57f, 0.57f), 0.5f);
         yield return new WaitForSeconds(0.5f);
-        for (int i = 0; i < String1.Length; i++)
+        for (int i = 0; i < TapString.Length; i++)
         {
             yield return new WaitForSeconds(0.05f);
-            Text2.text += String1[i];
+            Text2.text += TapString[i];
         }
         isWrite = false;
     }
@@ -106,7 +106,7 @@ public class tUTORIALSCREEN : MonoBehaviour {
             SkullText.text = " ";
             Text1.text = " ";
             Text2.text = " ";
-            isWrite1 = true;
+            isSuggestReady = true;
             if (PlayerPrefs.GetInt("cLevel") == 0)
             {
                 Invoke("StartWrite", 1.5f);
@@ -121,7 +121,7 @@ public class tUTORIALSCREEN : MonoBehaviour {
     {
         if (!isWrite)
         {
-            isWrite1 = true;
+            isSuggestReady = true;
             CancelInvoke("StartWrite");
 
             Skull_Arrow.transform.localScale = new Vector3(0, 0, 0);
