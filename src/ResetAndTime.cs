@@ -130,9 +130,6 @@ public class ResetAndTime : MonoBehaviour
             if (LevelObject[i].transform.name == "Supportplayerscene10")
             {
                 iTween.RotateTo(LevelObject[i], new Vector3(0.0f, 0.0f, 0.0f), 0f);
-            }
-            if (LevelObject[i].transform.name == "Supportplayerscene10")
-            {
                 LevelObject[i].transform.localScale = new Vector3(0.4335451f, 0.4335451f, 0.4335451f);
             }
             // Position comes from the matching reference object; rotation and scale are restored
